@@ -1,5 +1,5 @@
 namespace CaldeNo.Class {
-    public class ClassMessaging {
+    namespace ClassMessaging {
         //	TO OPEN MASTER (DETAIL PAGE = ANIMATION)
         public class OpenMaster {
 

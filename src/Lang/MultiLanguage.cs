@@ -358,7 +358,7 @@ namespace CaldeNo.Lang
         /// data only when not on WiFi. Any type other than WiFi falls to the cellular text.
         /// </summary>
         public static string NewUpdateApi =>
-            ClassConnectivity.Type == ConnectivityType.WiFi ? NewUpdateApiWiFi : NewUpdateApiCellular;
+            ClassConnectivity.Type == EnumType.Wifi ? NewUpdateApiWiFi : NewUpdateApiCellular;
 
         /// <summary>
         /// Unlike most properties here, these setters are public, so other code can override the
@@ -370,7 +370,7 @@ namespace CaldeNo.Lang
         /// Chosen on each read, in the same way as NewUpdateApi.
         /// </summary>
         public static string WeakSignal =>
-            ClassConnectivity.Type == ConnectivityType.WiFi ? WeakSignalWiFi : WeakSignalCellular;
+            ClassConnectivity.Type == EnumType.Wifi ? WeakSignalWiFi : WeakSignalCellular;
 
         public static string UnableGps { get; private set; }
 

@@ -3,7 +3,6 @@ using System.Linq;
 
 using Acr.UserDialogs;
 
-using CaldeNo.CCell;
 using CaldeNo.CustomRenderer;
 using CaldeNo.CView;
 using CaldeNo.Helpers;

@@ -2,7 +2,6 @@ using System.Linq;
 
 using Acr.UserDialogs;
 
-using CaldeNo.CCell;
 using CaldeNo.CustomRenderer;
 using CaldeNo.CView;
 using CaldeNo.Data.SQLite;

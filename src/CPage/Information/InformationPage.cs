@@ -8,7 +8,6 @@ using CaldeNo.CPage.Information.Create;
 using CaldeNo.CView.RatingStars;
 using CaldeNo.Models;
 using CaldeNo.CustomRenderer;
-using CaldeNo.CustomLibrary;
 using CaldeNo.Data;
 using CaldeNo.Lang;
 using CaldeNo.StaticResource;

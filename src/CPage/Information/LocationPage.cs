@@ -1,7 +1,6 @@
 using CaldeNo.Models;
 using CaldeNo.Maps;
 using CaldeNo.CustomRenderer;
-using CaldeNo.CustomLibrary;
 using CaldeNo.Lang;
 using Xamarin.Forms;
 

@@ -1,6 +1,5 @@
 using CaldeNo.Models;
 using CaldeNo.CustomRenderer;
-using CaldeNo.CustomLibrary;
 using CaldeNo.Lang;
 using Xamarin.Forms;
 

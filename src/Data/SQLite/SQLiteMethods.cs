@@ -24,7 +24,7 @@ namespace CaldeNo.Data.SQLite
         /// </summary>
         public static IQueryable<T> GetTable<T>(string tableName) where T : new()
         {
-            if (!TableExists(tableName)) DebugMethods.Wt("NO SUCH TABLE {0} (GET TABLE)", tableName);
+            if (!TableExists(tableName)) DebugMethods.WtLine("NO SUCH TABLE {0} (GET TABLE)", tableName);
             return TableExists(tableName) ? Connection.Table<T>().AsQueryable() : null;
         }
 

@@ -1,4 +1,3 @@
-using CaldeNo.CustomLibrary;
 using CaldeNo.CustomRenderer;
 using CaldeNo.Lang;
 using Xamarin.Forms;
