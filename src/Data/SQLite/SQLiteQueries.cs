@@ -13,9 +13,9 @@ namespace CaldeNo.Data.SQLite
 
 		public static string GetLanguage()
 		{
-			// Returns the column name spliced into ORDER BY and GROUP BY clauses; any two-letter
-			// code other than "pt" yields "NamePT", and "pt" yields "NameEN".
-			return MultiLanguage.TwoLetter != "pt" ? "NamePT" : "NameEN";
+			// Returns the column name spliced into ORDER BY and GROUP BY clauses: the shown
+			// language's, so "pt" yields "NamePT" and any other code "NameEN".
+			return MultiLanguage.TwoLetter == "pt" ? "NamePT" : "NameEN";
 		}
 
 		public static List<LocalitiesModel> GetLocalities(int idactivity = 0)

@@ -36,7 +36,7 @@ namespace CaldeNo.CPage.Information.Create {
             };
 
             // Starts with four star columns and adds one more for each optional tile, so with both
-            // optional tiles there are six columns for five tiles.
+            // optional tiles there are six columns for six tiles.
             CustomGrid mGrid = new CustomGrid {
                 RowDefinitions = new RowDefinitionCollection {
                     new RowDefinition {
@@ -61,7 +61,7 @@ namespace CaldeNo.CPage.Information.Create {
 
             // Information, quantity, price and difficulty are always shown; ColumnCount counts
             // visible tiles and divides the screen width in MenuAdd.
-            ColumnCount = 3;
+            ColumnCount = 4;
             if (item.ExistsSchedules)
                 ColumnCount++;
 
