@@ -101,6 +101,9 @@ namespace CaldeNo.Phone
             }
         }
 
+        /// <summary>Runs the work on the UI thread and returns its result.</summary>
+        public T Invoke<T>(Func<T> work) => ui.Invoke(work);
+
         /// <summary>The screen as last drawn.</summary>
         public string Text => ui.Invoke(Render);
 
@@ -134,7 +137,7 @@ namespace CaldeNo.Phone
             });
         }
 
-        /// <summary>Taps the thing, or picks the dialog choice, whose text is or holds the given text.</summary>
+        /// <summary>Taps the thing, or picks the dialog choice, whose text is the given text, else the shortest that holds it.</summary>
         public void Tap(string text)
         {
             var number = ui.Invoke(() =>
@@ -144,7 +147,8 @@ namespace CaldeNo.Phone
                 lock (gate) dialog = dialogs.LastOrDefault();
                 var texts = dialog?.Choices.ToList() ?? taps.Select(x => x.Text).ToList();
                 var i = texts.FindIndex(x => x == text);
-                return (i < 0 ? texts.FindIndex(x => x.Contains(text)) : i) + 1;
+                if (i < 0) i = texts.FindIndex(x => x == texts.Where(y => y.Contains(text)).OrderBy(y => y.Length).FirstOrDefault());
+                return i + 1;
             });
             if (number == 0) throw new InvalidOperationException($"Nothing to tap reads \"{text}\" on:\n{Text}");
             Command(number.ToString());
@@ -272,10 +276,8 @@ namespace CaldeNo.Phone
                     var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
                     for (var i = 0; i < cells.Count; i++)
                     {
-                        var cell = cells[i];
-                        var index = i;
-                        var text = CellText(cell, numbered);
-                        lines.Add(Number(numbered, text, () => list.NotifyRowTapped(index, cell)) + text);
+                        var (cell, index) = (cells[i], i);
+                        lines.Add(Numbered(numbered, () => list.NotifyRowTapped(index, cell), () => CellText(cell, numbered)));
                     }
                     return;
                 case TableView table:
@@ -286,8 +288,7 @@ namespace CaldeNo.Phone
                         for (var r = 0; r < model.GetRowCount(s); r++)
                         {
                             var (section, row) = (s, r);
-                            var text = CellText(model.GetCell(s, r), numbered);
-                            lines.Add(Number(numbered, text, () => model.RowSelected(section, row)) + text);
+                            lines.Add(Numbered(numbered, () => model.RowSelected(section, row), () => CellText(model.GetCell(section, row), numbered)));
                         }
                     }
                     return;
@@ -306,9 +307,12 @@ namespace CaldeNo.Phone
                 foreach (var child in children) Block(child, lines, numbered);
         }
 
-        string Inline(View view, bool numbered)
+        string Inline(View view, bool numbered) =>
+            view == null || !view.IsVisible ? ""
+            : Numbered(numbered && Tappable(view), () => Activate(view), () => Content(view, numbered) ?? "");
+
+        string Content(View view, bool numbered)
         {
-            if (view == null || !view.IsVisible) return "";
             string text;
             switch (view)
             {
@@ -332,8 +336,7 @@ namespace CaldeNo.Phone
                     text = Join(Children(view).Select(c => Inline(c, numbered)).ToArray());
                     break;
             }
-            text = text ?? "";
-            return Tappable(view) ? Number(numbered, text, () => Activate(view)) + text : text;
+            return text;
         }
 
         string CellText(Cell cell, bool numbered) =>
@@ -341,11 +344,15 @@ namespace CaldeNo.Phone
             : cell is TextCell tc ? Join(tc.Text, string.IsNullOrEmpty(tc.Detail) ? null : "— " + tc.Detail)
             : "";
 
-        string Number(bool numbered, string text, Action tap)
+        /// <summary>Gives a tappable thing the next number, before the things inside it get theirs.</summary>
+        string Numbered(bool numbered, Action tap, Func<string> content)
         {
-            if (!numbered) return "";
-            taps.Add((text, tap));
-            return $"[{taps.Count}] ";
+            if (!numbered) return content();
+            var n = taps.Count;
+            taps.Add((null, tap));
+            var text = content();
+            taps[n] = (text, tap);
+            return $"[{n + 1}] " + text;
         }
 
         static void Activate(View view)

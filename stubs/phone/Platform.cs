@@ -44,10 +44,12 @@ namespace CaldeNo.Phone
         /// <summary>No queued or running work and no pending timer.</summary>
         public bool IsQuiet => Volatile.Read(ref pending) == 0 && Volatile.Read(ref timers) == 0;
 
+        /// <summary>Queues the work; once the phone is off, work is dropped.</summary>
         public void Enqueue(Action work)
         {
             Interlocked.Increment(ref pending);
-            queue.Add(work);
+            try { queue.Add(work); }
+            catch (InvalidOperationException) { Interlocked.Decrement(ref pending); }
         }
 
         public override void Post(SendOrPostCallback d, object state) => Enqueue(() => d(state));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -54,11 +55,23 @@ namespace CaldeNo.Tests
             Plugins.PhoneSeam.Network = network;
             Plugins.PhoneSeam.Gps = null;
             Phone = new Phone.Phone(Folder, platform);
+            Phone.Drawn += text => { lock (Seen) Seen.Add(text); };
             Phone.Start();
             Phone.WaitIdle();
         }
 
         public string Screen => Phone.Text;
+
+        /// <summary>The screen without the tap numbers.</summary>
+        public string Plain => System.Text.RegularExpressions.Regex.Replace(Screen, @"\[\d+\] ", "");
+
+        /// <summary>Every screen drawn so far, also those that passed while the app worked.</summary>
+        public List<string> Seen { get; } = new List<string>();
+
+        public bool HasSeen(string text)
+        {
+            lock (Seen) return Seen.Any(s => s.Contains(text));
+        }
 
         public Run Tap(string text)
         {
@@ -72,6 +85,22 @@ namespace CaldeNo.Tests
             Phone.Command(command);
             Phone.WaitIdle();
             return this;
+        }
+
+        /// <summary>The rows of the list on screen that show a photo, in order.</summary>
+        public string[] Rows => System.Text.RegularExpressions.Regex.Matches(Screen, @"^\[\d+\] \(photo\) (.+?)(?: \[\d+\] \(delete\.png\))?$", System.Text.RegularExpressions.RegexOptions.Multiline)
+            .Select(m => m.Groups[1].Value).ToArray();
+
+        /// <summary>From Home or any page: Search, the pair, the operator, then the product's page.</summary>
+        public Run OpenProduct(string locality, string activity, string theOperator, string product) =>
+            Do("menu").Tap("Search").Tap("Localities").Tap(locality).Tap("Activities").Tap(activity)
+                .Tap("Search").Tap(theOperator).Tap(product);
+
+        /// <summary>Waits for what the app does in the background, such as sending views.</summary>
+        public static void Until(Func<bool> done)
+        {
+            for (var i = 0; i < 200 && !done(); i++) System.Threading.Thread.Sleep(50);
+            Assert.True(done());
         }
 
         public void Dispose() => Phone.Stop();

@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Text.RegularExpressions;
 using CaldeNo.Helpers;
 using Xunit;
 
@@ -7,9 +5,6 @@ namespace CaldeNo.Tests
 {
     public class SearchTests
     {
-        static string[] Rows(string screen) =>
-            Regex.Matches(screen, @"^\[\d+\] \(photo\) (.+)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
-
         [Fact]
         public void Search_lists_a_localitys_activities_sorted_by_the_names_shown()
         {
@@ -21,10 +16,10 @@ namespace CaldeNo.Tests
                 Assert.Contains("Please choose an option...", run.Screen);
 
                 run.Tap("Ok").Tap("Localities").Tap("Viana do Castelo").Tap("Activities");
-                Assert.Equal(new[] { "Hiking", "Sailing", "Surfing" }, Rows(run.Screen));
+                Assert.Equal(new[] { "Hiking", "Sailing", "Surfing" }, run.Rows);
 
                 run.Tap("CANCEL").Tap("Change the search order").Tap("Activities");
-                Assert.Equal(new[] { "Canoeing", "Hiking", "Horse riding", "Sailing", "Surfing" }, Rows(run.Screen));
+                Assert.Equal(new[] { "Canoeing", "Hiking", "Horse riding", "Sailing", "Surfing" }, run.Rows);
                 folder = run.Folder;
             }
 
@@ -32,7 +27,7 @@ namespace CaldeNo.Tests
             using (var run = new Run(server, folder))
             {
                 run.Do("menu").Tap("Pesquisa").Tap("Concelhos").Tap("Viana do Castelo").Tap("Atividades");
-                Assert.Equal(new[] { "Caminhada", "Surf", "Vela" }, Rows(run.Screen));
+                Assert.Equal(new[] { "Caminhada", "Surf", "Vela" }, run.Rows);
             }
         }
     }
