@@ -23,7 +23,9 @@ namespace CaldeNo.Phone
             public string Title, Message;
             public string[] Choices;
             public int BackChoice = -1;
-            public readonly TaskCompletionSource<int> Done = new TaskCompletionSource<int>(TaskCreationOptions.RunContinuationsAsynchronously);
+            // Code that awaits a dialog with no context of its own goes on at once on the UI thread,
+            // so the phone never looks idle between an answer and what the app does with it.
+            public readonly TaskCompletionSource<int> Done = new TaskCompletionSource<int>();
         }
 
         readonly object gate = new object();
@@ -320,7 +322,8 @@ namespace CaldeNo.Phone
                     text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                     break;
                 case Button button:
-                    text = string.IsNullOrEmpty(button.Text) ? "button" : button.Text;
+                    text = !string.IsNullOrEmpty(button.Text) ? button.Text
+                        : Join(Children((View)button.Parent).Where(Overlays).Select(c => Content(c, false)).ToArray()) is var icon && icon.Length > 0 ? icon : "button";
                     break;
                 case Image image:
                     text = Source(image.Source);
@@ -333,7 +336,7 @@ namespace CaldeNo.Phone
                     text = string.Join(" ", lines);
                     break;
                 default:
-                    text = Join(Children(view).Select(c => Inline(c, numbered)).ToArray());
+                    text = Join(Children(view).Where(c => !Overlays(c)).Select(c => Inline(c, numbered)).ToArray());
                     break;
             }
             return text;
@@ -368,6 +371,10 @@ namespace CaldeNo.Phone
         static bool IsRow(View view) =>
             view is StackLayout stack && stack.Orientation == StackOrientation.Horizontal ||
             view is Grid grid && grid.RowDefinitions.Count <= 1 && !grid.Children.Any(c => c is ListView || c is TableView || c is TKCustomMap);
+
+        /// <summary>An icon or text drawn over a button that has no text of its own: it shows as the button.</summary>
+        static bool Overlays(View view) =>
+            view.InputTransparent && view.Parent is View parent && Children(parent).Any(c => c is Button b && string.IsNullOrEmpty(b.Text));
 
         static List<View> Children(View view) => ((IElementController)view).LogicalChildren.OfType<View>().ToList();
 
@@ -422,7 +429,7 @@ namespace CaldeNo.Phone
         }
 
         public Task AlertAsync(string message, string title = null, string okText = null, CancellationToken? cancelToken = null) =>
-            Open(title, message, 0, okText ?? "OK");
+            Open(title, message, 0, okText ?? new AlertConfig().OkText);
 
         public Task AlertAsync(AlertConfig config, CancellationToken? cancelToken = null) =>
             AlertAsync(config.Message, config.Title, config.OkText);

@@ -10,7 +10,7 @@ namespace CaldeNo.Tests
             using var server = new Server();
             using var run = new Run(server);
 
-            run.Tap("button");
+            run.Tap("Menu");
             Assert.Contains("[2] (search.png) Search\n[3] (favorites.png) Favorites\n[4] (apps.png) More apps...\n[5] (settings.png) Settings", run.Screen);
             foreach (var page in new[] { "Search", "Favorites", "More apps...", "Settings" })
                 Assert.Contains("\n≡ " + page + "\n", run.Do("menu").Tap(page).Screen);
