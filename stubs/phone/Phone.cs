@@ -23,8 +23,6 @@ namespace CaldeNo.Phone
             public string Title, Message;
             public string[] Choices;
             public int BackChoice = -1;
-            // Code that awaits a dialog with no context of its own goes on at once on the UI thread,
-            // so the phone never looks idle between an answer and what the app does with it.
             public readonly TaskCompletionSource<int> Done = new TaskCompletionSource<int>();
         }
 
@@ -66,6 +64,8 @@ namespace CaldeNo.Phone
             Data.SQLite.SQLiteMethods.GetConnection = null;
             UserDialogs.Instance = this;
 
+            // The app's HTTP replies come back on the thread pool: enough threads that none waits.
+            ThreadPool.SetMinThreads(32, 32);
             ui = new UiThread(e => Note("! error: " + (e.InnerException ?? e).Message), AfterWork);
             Device.PlatformServices = new PlatformServices(ui, Platform, Plugins.PhoneSeam.DeviceLine, () => HasQuit = true);
             Device.SetIdiom(TargetIdiom.Phone);
@@ -407,7 +407,12 @@ namespace CaldeNo.Phone
         void Close(Dialog dialog, int choice)
         {
             lock (gate) dialogs.Remove(dialog);
-            dialog.Done.SetResult(choice);
+            // Code that awaits a dialog with no context of its own goes on at once, here on the UI
+            // thread, so the phone never looks idle between an answer and what the app does with it.
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try { dialog.Done.SetResult(choice); }
+            finally { SynchronizationContext.SetSynchronizationContext(context); }
         }
 
         public void ShowLoading(string title = null)
