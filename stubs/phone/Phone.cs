@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
@@ -106,7 +105,7 @@ namespace CaldeNo.Phone
         /// <summary>Runs the work on the UI thread and returns its result.</summary>
         public T Invoke<T>(Func<T> work) => ui.Invoke(work);
 
-        /// <summary>The screen as last drawn.</summary>
+        /// <summary>The screen as it is now.</summary>
         public string Text => ui.Invoke(Render);
 
         /// <summary>One input line: N, tN, menu, back, net wifi|cellular|none, gps LAT LNG, gps off, quit.</summary>
@@ -114,7 +113,7 @@ namespace CaldeNo.Phone
         {
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return;
-            ui.Invoke(() =>
+            int Work()
             {
                 lock (gate) { notes.Clear(); toast = null; }
                 switch (words[0])
@@ -123,10 +122,11 @@ namespace CaldeNo.Phone
                     case "menu": if (Application.Current.MainPage is MasterDetailPage md) md.IsPresented = true; break;
                     case "back": Back(); break;
                     case "net": Plugins.PhoneSeam.Network = words.ElementAtOrDefault(1) ?? "wifi"; break;
-                    case "gps":
-                        Plugins.PhoneSeam.Gps = words.Length == 3
-                            ? new Plugin.Geolocator.Abstractions.Position(double.Parse(words[1], CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture))
-                            : null;
+                    case "gps" when words.Length == 3 && Number(words[1], out var lat) && Number(words[2], out var lng):
+                        Plugins.PhoneSeam.Gps = new Plugin.Geolocator.Abstractions.Position(lat, lng);
+                        break;
+                    case "gps" when words.ElementAtOrDefault(1) == "off":
+                        Plugins.PhoneSeam.Gps = null;
                         break;
                     default:
                         if (words[0].StartsWith("t") && int.TryParse(words[0].Substring(1), out var t) && t >= 1 && t <= toolbar.Count)
@@ -136,8 +136,14 @@ namespace CaldeNo.Phone
                         break;
                 }
                 return 0;
-            });
+            }
+            // Before Start, only the device's settings (net, gps) can be given.
+            if (ui == null) Work();
+            else ui.Invoke(Work);
         }
+
+        static bool Number(string text, out double value) =>
+            double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
         /// <summary>Taps the thing, or picks the dialog choice, whose text is the given text, else the shortest that holds it.</summary>
         public void Tap(string text)

@@ -7,12 +7,9 @@ var folder = Environment.GetEnvironmentVariable("CALDENO_DATA") is string data &
     ? data
     : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "CaldeNo");
 var phone = new Phone(folder, Environment.GetEnvironmentVariable("CALDENO_PLATFORM") == "iOS" ? "iOS" : "Android");
-Plugins.PhoneSeam.Network = Environment.GetEnvironmentVariable("CALDENO_NETWORK") ?? "wifi";
-if (Environment.GetEnvironmentVariable("CALDENO_GPS") is string gps && gps.Contains(','))
-    Plugins.PhoneSeam.Gps = new Plugin.Geolocator.Abstractions.Position(
-        double.Parse(gps.Split(',')[0], System.Globalization.CultureInfo.InvariantCulture),
-        double.Parse(gps.Split(',')[1], System.Globalization.CultureInfo.InvariantCulture));
 phone.Drawn += text => Console.WriteLine("\n" + text);
+phone.Command("net " + (Environment.GetEnvironmentVariable("CALDENO_NETWORK") ?? "wifi"));
+phone.Command("gps " + (Environment.GetEnvironmentVariable("CALDENO_GPS") ?? "off").Replace(',', ' '));
 phone.Start();
 
 string line;
