@@ -52,9 +52,9 @@ namespace CaldeNo.Tests
             Folder = folder ?? Directory.CreateTempSubdirectory("caldeno").FullName;
             // No server: the proxy is a closed port of this machine.
             HttpClient.DefaultProxy = new WebProxy(server?.Url ?? "http://127.0.0.1:9");
-            Plugins.PhoneSeam.Network = network;
-            Plugins.PhoneSeam.Gps = null;
             Phone = new Phone.Phone(Folder, platform);
+            Phone.Command("net " + network);
+            Phone.Command("gps off");
             Phone.Drawn += text => { lock (Seen) Seen.Add(text); };
             Phone.Start();
             Phone.WaitIdle();

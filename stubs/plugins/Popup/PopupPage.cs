@@ -11,8 +11,6 @@ namespace Rg.Plugins.Popup.Pages
     {
         /// <summary>A tap outside the content closes the popup unless this returns false.</summary>
         protected virtual bool OnBackgroundClicked() => true;
-
-        public bool SendBackgroundClicked() => OnBackgroundClicked();
     }
 }
 

@@ -163,8 +163,9 @@ namespace TK.CustomMap.Api.Google
 {
     public static class GmsDirection
     {
-        public static string ApiKey { get; private set; }
-
-        public static void Init(string apiKey) => ApiKey = apiKey;
+        /// <summary>The directions stand-in needs no key.</summary>
+        public static void Init(string apiKey)
+        {
+        }
     }
 }
