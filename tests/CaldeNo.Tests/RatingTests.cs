@@ -1,4 +1,5 @@
 using System.Linq;
+using CaldeNo.CView.RatingStars;
 using Plugin.DeviceInfo;
 using Xunit;
 
@@ -65,6 +66,35 @@ namespace CaldeNo.Tests
             Assert.Contains("No internet connection. Check your connection.", run.Screen);
             run.Tap("Ok");
             Assert.DoesNotContain("popup", run.Screen);
+        }
+
+        [Fact]
+        public void Each_five_stars_are_one_control_and_each_of_its_stars_holds_the_rating()
+        {
+            static RatingStarsBehavior[] Control(string group) =>
+                Enumerable.Range(0, 5).Select(_ => group == null ? new RatingStarsBehavior() : new RatingStarsBehavior { GroupName = group }).ToArray();
+            static int[] Ratings(RatingStarsBehavior[] stars) => stars.Select(s => s.Rating).ToArray();
+            static bool[] Lit(RatingStarsBehavior[] stars) => stars.Select(s => s.IsStarred).ToArray();
+            var first = Control("First");
+            var second = Control("Second");
+            var plain = Control(null);
+            var otherPlain = Control(null);
+
+            first[4].Stars = 4;
+            first[4].Stars = 3;
+            Assert.Equal(new[] { 3, 3, 3, 3, 3 }, Ratings(first));
+            Assert.Equal(new[] { true, true, true, false, false }, Lit(first));
+
+            second[4].Stars = 2;
+            second[2].IsStarred = true;
+            Assert.Equal(new[] { 3, 3, 3, 3, 3 }, Ratings(second));
+            Assert.Equal(new[] { true, true, true, false, false }, Lit(second));
+
+            plain[1].IsStarred = true;
+            otherPlain[3].IsStarred = true;
+            Assert.Equal(new[] { true, true, false, false, false }, Lit(plain));
+            Assert.Equal(new[] { 2, 2, 2, 2, 2 }, Ratings(plain));
+            Assert.Equal(new[] { 4, 4, 4, 4, 4 }, Ratings(otherPlain));
         }
     }
 }

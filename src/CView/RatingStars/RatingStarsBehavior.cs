@@ -19,6 +19,10 @@ namespace CaldeNo.CView.RatingStars
         static List<RatingStarsBehavior> DefaultBehaviors = new List<RatingStarsBehavior>();
         static Dictionary<string, List<RatingStarsBehavior>> StarGroups = new Dictionary<string, List<RatingStarsBehavior>>();
         readonly TapGestureRecognizer tapRecognizer = new TapGestureRecognizer();
+        /// <summary>
+        /// The set this star was filed in, so a later control never takes its place.
+        /// </summary>
+        List<RatingStarsBehavior> set;
 
         public static readonly BindableProperty RatingProperty =
             BindableProperty.Create("Rating", typeof(int), typeof(RatingStarsBehavior), 0, BindingMode.OneWay, null);
@@ -57,19 +61,21 @@ namespace CaldeNo.CView.RatingStars
 
         static void OnGroupNameChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            // A group or default list that already holds five stars starts a new control, so the
-            // next star opens a fresh set. Note this resets the whole dictionary, dropping every
-            // other group too.
-            if (StarGroups.Any(a => a.Value.Count.Equals(5))) StarGroups = new Dictionary<string, List<RatingStarsBehavior>>();
+            // The star leaves the set it was filed in, the default one from the constructor.
+            var star = (RatingStarsBehavior)bindable;
+            star.set.Remove(star);
+
+            // A group or default list that already holds five stars is a finished control, so the
+            // next star opens a fresh set; only the finished groups leave the dictionary.
+            foreach (var full in StarGroups.Where(a => a.Value.Count.Equals(5)).ToList()) StarGroups.Remove(full.Key);
             if (DefaultBehaviors.Count.Equals(5)) DefaultBehaviors = new List<RatingStarsBehavior>();
 
-            var star = (RatingStarsBehavior)bindable;
             var groupName = (string)newValue;
-            // An empty or null name files the star under the default set, on top of the
-            // constructor's add.
+            // An empty or null name files the star under the default set.
             if (string.IsNullOrEmpty(groupName))
             {
                 DefaultBehaviors.Add(star);
+                star.set = DefaultBehaviors;
             }
             else
             {
@@ -84,6 +90,7 @@ namespace CaldeNo.CView.RatingStars
                     StarGroups.Add(groupName, list);
                 }
                 list.Add(star);
+                star.set = list;
             }
         }
 
@@ -102,9 +109,9 @@ namespace CaldeNo.CView.RatingStars
             var behaviors = ListBehavior((RatingStarsBehavior)bindable);
             var stars = (int)newValue;
             var starNumber = 1;
-            // Stays 0 unless Stars exactly matches a position, so out-of-range values such as the
-            // default -1 or 7 leave Rating 0.
-            var starred = 0;
+            // 0 unless Stars matches a position, so out-of-range values such as the default -1 or 7
+            // leave Rating 0.
+            var starred = stars >= 1 && stars <= behaviors.Count() ? stars : 0;
 
             foreach (var behavior in behaviors)
             {
@@ -150,7 +157,7 @@ namespace CaldeNo.CView.RatingStars
             var behaviors = ListBehavior(behavior);
             var foundOne = false;
             var starNumber = 1;
-            var starred = 0;
+            var starred = behaviors.ToList().IndexOf(behavior) + 1;
 
             foreach (var star in behaviors)
             {
@@ -180,21 +187,19 @@ namespace CaldeNo.CView.RatingStars
 
         static IEnumerable<RatingStarsBehavior> ListBehavior(RatingStarsBehavior behavior)
         {
-            var groupName = behavior.GroupName;
-
-            // Assumes the group was registered through OnGroupNameChanged; an unknown name throws
-            // KeyNotFoundException.
-            return !string.IsNullOrEmpty(groupName) ? StarGroups[groupName] : DefaultBehaviors;
+            return behavior.set;
         }
 
         public RatingStarsBehavior()
         {
+            if (DefaultBehaviors.Count.Equals(5)) DefaultBehaviors = new List<RatingStarsBehavior>();
             DefaultBehaviors.Add(this);
+            set = DefaultBehaviors;
         }
 
         protected override void OnAttachedTo(View view)
         {
-            tapRecognizer.Tapped += (sender, args) => { OnTapRecognizerTapped(); };
+            tapRecognizer.Command = new Command(OnTapRecognizerTapped);
             view.GestureRecognizers.Add(tapRecognizer);
         }
 
