@@ -26,7 +26,12 @@ namespace CaldeNo.Tests
         [Fact]
         public void Contacts_list_the_filled_ways_and_a_tap_writes_dials_or_browses()
         {
-            using var server = new Server();
+            using var server = new Server(data =>
+            {
+                var products = data["information"]["Products"].AsArray();
+                products.First(p => (int)p["ProductID"] == 2)["Website"] = "riolima-aventura.example/canoe";
+                products.First(p => (int)p["ProductID"] == 4)["Website"] = null;
+            });
             using var run = new Run(server);
             run.OpenProduct("Viana do Castelo", "Surfing", "Escola de Surf Atlântico", "Surf lesson at Cabedelo").Do("t2").Tap("Contacts");
 
@@ -34,9 +39,15 @@ namespace CaldeNo.Tests
             run.Do("1").Do("2").Do("3");
             Assert.Equal(new[] { "e-mail: surf@atlantico.example", "call: +351 913 000 202", "browser: http://surf-atlantico.example/" }, run.Phone.DeviceLog);
 
+            run.Do("back").Do("back").Tap("Sunset surf session").Do("t2").Tap("Contacts");
+            Assert.Contains("\nContacts\n[1] (email_white.png) surf@atlantico.example", run.Screen);
+            Assert.DoesNotContain("website_white.png", run.Screen);
+
             run.Do("back").Do("menu").Tap("(icon_white.png)")
                 .OpenProduct("Caminha", "Canoeing", "Rio Lima Aventura", "Canoe on the Minho estuary").Do("t2").Tap("Contacts");
-            Assert.Contains("\nContacts\n[1] (email_white.png) ola@riolima-aventura.example\n[2] (phone_white.png) +351 258 000 101\n", run.Screen + "\n");
+            Assert.Contains("\nContacts\n[1] (email_white.png) ola@riolima-aventura.example\n[2] (phone_white.png) +351 258 000 101\n[3] (website_white.png) riolima-aventura.example/canoe", run.Screen);
+            run.Do("3");
+            Assert.Equal("browser: http://riolima-aventura.example/canoe", run.Phone.DeviceLog.Last());
         }
     }
 }

@@ -102,9 +102,8 @@ namespace CaldeNo.CPage.Information
                                 email.SendEmail(text);
                             break;
                         default:
-                            // new Uri throws on text that is not an absolute URI, such as a
-                            // website stored without a scheme.
-                            Device.OpenUri(new Uri(text));
+                            // A website stored without a scheme opens as http.
+                            Device.OpenUri(new UriBuilder(text).Uri);
                             break;
                     }
 

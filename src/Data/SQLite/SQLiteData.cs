@@ -14,11 +14,11 @@ namespace CaldeNo.Data.SQLite
         /// </summary>
         public static bool UpdateBootstrap(RootObject json)
         {
+            // One transaction holds the drop and the rebuild, so a failure in either block rolls
+            // back to the previous catalogue.
+            SQLiteMethods.Connection.BeginTransaction();
             try
             {
-                // All tables are dropped before any is rebuilt, and nothing wraps this in a
-                // transaction, so a failure in the second block leaves the cache partly or wholly
-                // empty.
                 SQLiteMethods.Connection.DropTable<LocalitiesModel>();
                 SQLiteMethods.Connection.DropTable<ActivitiesModel>();
                 SQLiteMethods.Connection.DropTable<OperatorsModel>();
@@ -31,13 +31,14 @@ namespace CaldeNo.Data.SQLite
             catch (Exception e)
             {
                 Helpers.DebugMethods.WtLine("EXCEPTION (DROP UPDATE BOOTSTRAP) {0}", e.Message);
+                SQLiteMethods.Connection.Rollback();
                 return false;
             }
 
             try
             {
-                // Throws into the catch below if data, version or information is missing, leaving
-                // the tables dropped.
+                // Throws into the catch below if data, version or information is missing, which
+                // rolls the dropped tables back.
                 var info = json.data.version.information;
 
                 #region LOCALITIES
@@ -142,7 +143,7 @@ namespace CaldeNo.Data.SQLite
                         Email = item.contacts.Email ?? "",
                         Cellphone = item.contacts.Cellphone ?? "",
                         Phone = item.contacts.Phone ?? "",
-                        Website = item.Website,
+                        Website = item.Website ?? "",
                         Image = item.Image,
 
                         Stars = item.rating.Stars,
@@ -244,6 +245,7 @@ namespace CaldeNo.Data.SQLite
                     EN = info.Terms.EN
                 };
                 SQLiteMethods.Connection.Insert(t);
+                SQLiteMethods.Connection.Commit();
                 // Returns true only after the terms row, the last step, is written.
                 return true;
                 #endregion
@@ -251,6 +253,7 @@ namespace CaldeNo.Data.SQLite
             catch (Exception e)
             {
                 Helpers.DebugMethods.WtLine("EXCEPTION (INSERT BOOTSTRAP) {0}", e.Message);
+                SQLiteMethods.Connection.Rollback();
             }
             return false;
         }
