@@ -59,13 +59,13 @@ namespace CaldeNo.CView
         public Color TitleColorDisabled
         {
             get => _titleColorDisabled;
-            set => _titleColorDisabled = value;
+            set { _titleColorDisabled = value; TextColorUpdated(); }
         }
 
         public Color TitleColorEnabled
         {
             get => _titleColorEnabled;
-            set => _titleColorEnabled = value;
+            set { _titleColorEnabled = value; TextColorUpdated(); }
         }
 
         public string PlaceholderDefaultLabel
@@ -149,13 +149,13 @@ namespace CaldeNo.CView
         public Color PlaceholderColorDisabled 
         {
             get => _placeholderColorDisabled;
-            set => _placeholderColorDisabled = value;
+            set { _placeholderColorDisabled = value; TextColorUpdated(); }
         }
             
 
         public Color PlaceholderColorEnabled 
         {
-            set => _placeholderColorEnabled = value;
+            set { _placeholderColorEnabled = value; TextColorUpdated(); }
             get => _placeholderColorEnabled;
         }
             

@@ -292,7 +292,7 @@ namespace CaldeNo.Maps
             map.RouteCalculationFinished += (s, e) =>
             {
                 // Metres to kilometres with one decimal; for example, 12345 m gives "12.3".
-                string valueDistance = (e.Value.Distance / 1000).ToString("###.0");
+                string valueDistance = (e.Value.Distance / 1000).ToString("##0.0");
                 distance.Text = MultiLanguage.Distance + ':' + "\n" + valueDistance + "km";
 
                 // TravelTime is in seconds. Up to 60 minutes shows minutes; above that shows whole
@@ -300,7 +300,7 @@ namespace CaldeNo.Maps
                 double valueDuration = (e.Value.TravelTime / 60);
                 if (valueDuration <= 60)
                 {
-                    duration.Text = MultiLanguage.Duration + ':' + "\n" + valueDuration.ToString("##") + " min";
+                    duration.Text = MultiLanguage.Duration + ':' + "\n" + valueDuration.ToString("0") + " min";
                 }
                 else
                 {
@@ -368,9 +368,8 @@ namespace CaldeNo.Maps
                 }
                 else if(action == MultiLanguage.Share)
                 {
-                    // Only spaces are escaped in the place name; other characters go into the link
-                    // unchanged.
-                    string place = item.Name.Replace(" ", "%20");
+                    // The place name is escaped whole, so characters such as & or # stay in the query.
+                    string place = Uri.EscapeDataString(item.Name);
                     // Culture-dependent formatting can produce a decimal comma, which would break
                     // the coordinate pair in the URL, so it is replaced with a dot.
                     string lat = item.ToPosition.Latitude.ToString().Replace(",", ".");

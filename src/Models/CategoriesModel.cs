@@ -12,6 +12,7 @@ namespace CaldeNo.Models
         /// <summary>
         /// Without Ignore, SQLite-net will try to map this complex type as a column.
         /// </summary>
+        [Ignore]
         public LocalizedPropertyModel Name { get; set; }
     }
 }

@@ -78,12 +78,10 @@ namespace CaldeNo.Popup.CView
                     }
                     else
                     {
-                        // The green text colour is restored only when the connectivity check
-                        // fails.
-                        if(!ClassConnectivity.CheckConnectivity(true))
-                        {
-                            buttonSend.TextColor = Color.FromHex(AppConstants.ColorTextGreen);
-                        }
+                        // The connectivity check alerts when offline; the green text colour is
+                        // restored either way.
+                        ClassConnectivity.CheckConnectivity(true);
+                        buttonSend.TextColor = Color.FromHex(AppConstants.ColorTextGreen);
 
                         buttonSend.IsEnabled = true;
                         cancelEnabled = false;
