@@ -123,7 +123,6 @@ namespace CaldeNo.CView.RatingStars
                 if (stars == starNumber)
                 {
                     behavior.IsStarred = true;
-                    starred = starNumber;
                 }
 
                 if (stars < starNumber)
@@ -170,7 +169,6 @@ namespace CaldeNo.CView.RatingStars
                 {
                     foundOne = true;
                     star.IsStarred = true;
-                    starred = starNumber;
                 }
 
                 // Uses the non-short-circuit &; with two bools the result equals &&.
